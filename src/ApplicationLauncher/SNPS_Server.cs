@@ -22,6 +22,7 @@ namespace ApplicationLauncher
             // Blocks the constructor until a client connects.
             server.WaitForConnection();//等待客户端的连接
             handlers = new List<IStringHandler>();
+            handlers.Add(new CmdH_LogWriter(pipeName + ".log"));
             handlers.Add(new CmdH_AppRunPage());
         }
 

@@ -218,4 +218,13 @@ namespace ApplicationLauncher
             request.Push(new Request_s2c() { request = cmd, resultHandle = handle });
         }
     }
+
+    /// <summary>
+    /// A request of SZMQ_S2C and the callback that gets its reply
+    /// </summary>
+    public class Request_s2c
+    {
+        public string request;
+        public Action<string> resultHandle;
+    }
 }
