@@ -2,7 +2,7 @@ using System.Diagnostics;
 using System.IO;
 using Xunit;
 
-// The launcher binds the fixed ports 5774 and 5773's peer, so no two tests run at once.
+// The launcher and these tests use the fixed ports 5774 and 5773, so no two tests run at once.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ApplicationLauncher.Tests
