@@ -34,9 +34,10 @@ namespace ApplicationLauncher
                 {
                     while (true)
                     {
-                        // ReadLine returns null once the pipe closes, and that null is still
-                        // passed on, so the callback must accept null.
+                        // ReadLine returns null once the pipe closes, which ends the loop.
                         var msg = reader.ReadLine();
+                        if (msg == null)
+                            break;
                         OnRevClient?.Invoke(msg);
                     }
                 }

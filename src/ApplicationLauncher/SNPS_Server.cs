@@ -42,7 +42,8 @@ namespace ApplicationLauncher
         {
             // Only queues the string; the loop in StartServer does the writing. Because this is a
             // stack, the newest string goes out first.
-            cmdStack.Push(info);
+            lock (cmdStack)
+                cmdStack.Push(info);
         }
 
         public void StartServer()
@@ -57,7 +58,10 @@ namespace ApplicationLauncher
                     {
                         if (cmdStack.Count>0)
                         {
-                            var info = cmdStack.Pop();
+                            // Only this loop pops, so the stack is still not empty here.
+                            string info;
+                            lock (cmdStack)
+                                info = cmdStack.Pop();
                             sw.WriteLine(info);//向Client 端发送消息
                         }
                         else

@@ -199,7 +199,9 @@ namespace ApplicationLauncher
                         }
 
                         // Stack order: the most recently queued request is sent first.
-                        var req = request.Pop();
+                        Request_s2c req;
+                        lock (request)
+                            req = request.Pop();
 
                         socket.SendFrame(req.request);
                         // A request socket allows the next send only after this reply arrives, so
@@ -215,7 +217,8 @@ namespace ApplicationLauncher
             // An empty callback stands in when none is given.
             if (handle == null)
                 handle = new Action<string>(s => { });
-            request.Push(new Request_s2c() { request = cmd, resultHandle = handle });
+            lock (request)
+                request.Push(new Request_s2c() { request = cmd, resultHandle = handle });
         }
     }
 

@@ -47,9 +47,9 @@ namespace ApplicationLauncher.App
             SetLogText = new StringMethod(SetLog);
             m_CloseMethod = new CloseMethod(Close);
                        
-            // Modal, so the next line runs only after the log window closes.
-            log.ShowDialog(this);
+            // Placed before it opens, as the modal call returns only after the log window closes.
             log.Location = this.Location + new Size(28, 450);
+            log.ShowDialog(this);
         }
 
         public void SetText(string txt)
