@@ -155,7 +155,7 @@ namespace ApplicationLauncher
         /// <returns></returns>
         private static Thread StartDotNetHelper()
         {
-            Thread thrd = new Thread(Help2.Program.Main);
+            Thread thrd = new Thread(Help.Program.Main);
             thrd.SetApartmentState(ApartmentState.STA);
             thrd.IsBackground = true;
             thrd.Start();

@@ -3,7 +3,7 @@ namespace ApplicationLauncher.Help
     /// <summary>
     /// Holds the helper thread's running servers, so that a handler can unregister itself.
     /// </summary>
-    public static class Program
+    public static partial class Program
     {
         internal static SZMQ_C2S C2S;
         internal static SZMQ_S2C S2C;
