@@ -29,14 +29,14 @@ namespace ApplicationLauncher
             runLoader = true;
             startup = new System.Threading.Thread(new System.Threading.ThreadStart(() =>
             {
-                var obj = Program.GetTargetProcessWindow();
-                loader = new Vision3DLoader(obj);
+                var owner = Program.GetTargetProcessWindow();
+                loader = new Vision3DLoader(owner);
                 System.Threading.Tasks.Task.Run(()=>
                 {
                     System.Threading.Thread.Sleep(20);
                     loader.SetText("欢迎使用魅演3D,启动中...");
                 });               
-                loader.ShowDialog(obj);
+                loader.ShowDialog(owner);
             }));
             // STA because this thread shows a modal Windows Forms dialog; background so it never
             // keeps the launcher alive.
@@ -51,15 +51,15 @@ namespace ApplicationLauncher
             if (runKillSu) return false;
             if (string.IsNullOrEmpty(txt))
                 return false;
-            var tps = txt.Split('|');
-            if (tps.Length == 2)
+            var parts = txt.Split('|');
+            if (parts.Length == 2)
             {
-                switch (tps[0])
+                switch (parts[0])
                 {
                     case "log_01":
-                        return ShowLog(tps[1]);
+                        return ShowLog(parts[1]);
                     case "killsu":
-                        return KillPageAndThreads(tps[1]);
+                        return KillPageAndThreads(parts[1]);
                 }
             }
              return false;

@@ -31,14 +31,14 @@ namespace ApplicationLauncher
             runLoader = true;
             startup = new System.Threading.Thread(new System.Threading.ThreadStart(() =>
             {
-                var obj = Program.GetTargetProcessWindow();
-                loader = new Vision3DLoader(obj);
+                var owner = Program.GetTargetProcessWindow();
+                loader = new Vision3DLoader(owner);
                 System.Threading.Tasks.Task.Run(() =>
                 {
                     System.Threading.Thread.Sleep(20);
                     loader.SetText("欢迎使用魅演3D,启动中...");
                 });
-                loader.ShowDialog(obj);
+                loader.ShowDialog(owner);
             }));
             startup.SetApartmentState(ApartmentState.STA);
             startup.IsBackground = true;
@@ -52,15 +52,15 @@ namespace ApplicationLauncher
             if (runKillSu) return false;
             if (string.IsNullOrEmpty(msg))
                 return false;
-            var tps = msg.Split('|');
-            if (tps.Length == 2)
+            var parts = msg.Split('|');
+            if (parts.Length == 2)
             {
-                switch (tps[0])
+                switch (parts[0])
                 {
                     case "log_01":
-                        return ShowLog(tps[1]);
+                        return ShowLog(parts[1]);
                     case "killsu":
-                        return KillPageAndThreads(tps[1]);
+                        return KillPageAndThreads(parts[1]);
                 }
             }
             return false;
